@@ -113,6 +113,7 @@ public class HatGameManager : VeltenixFlowImplementation
 		HumanHitDetector.instance.Reset ();
 		InputController.instance.Reset ();
 		PowerController.instance.Reset ();
+		WindController.instance.SetWind ();
 		
 		if (RagdollController.instance) {
 			RagdollController.instance.anim.SetTrigger ("Reset");
