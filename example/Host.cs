@@ -171,15 +171,17 @@ public static class Host
 		if (!known) {
 			return Usage;
 		}
+		// A button acts in a frame, as the menu's do; the frame ends with what it destroyed gone.
 		switch (w [0]) {
-		case "tap": Engine.Frame (FrameTime, true); break;
-		case "wait": Wait (seconds); break;
+		case "tap": break;
+		case "wait": Wait (seconds); return Status ();
 		case "play": VeltenixFlow.instance.play (); break;
 		case "revive": VeltenixFlow.instance.revive (); break;
 		case "restart": VeltenixFlow.instance.restart (); break;
 		case "char": VeltenixFlow.instance.selectCharacter (n); break;
 		default: VeltenixFlow.instance.switchSound (w [1] == "on"); break;
 		}
+		Engine.Frame (FrameTime, w [0] == "tap");
 		return Status ();
 	}
 

@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<(MonoBehaviour target, string method, float time)> invokes = new List<(MonoBehaviour, string, float)> ();
+		internal static List<Object> doomed = new List<Object> ();
 		static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)> ();
 
 		/// <summary>A new scene: the old objects are gone and the engine's state is as at launch.</summary>
@@ -20,6 +21,7 @@ namespace UnityEngine
 			objects.ForEach (o => o.destroyed = true);
 			objects.Clear ();
 			invokes.Clear ();
+			doomed.Clear ();
 			contacts.Clear ();
 			Time.time = 0;
 			Time.timeScale = 1;
@@ -59,6 +61,15 @@ namespace UnityEngine
 					Send (i.target, i.method);
 			}
 			Physics (Time.deltaTime);
+			foreach (Object o in doomed) {
+				o.destroyed = true;
+				if (o is GameObject go) {
+					go.transform.SetParent (null);
+					foreach (Transform t in go.transform.GetComponentsInChildren<Transform> (true))
+						t.gameObject.destroyed = true;
+				}
+			}
+			doomed.Clear ();
 			Input.tap = false;
 		}
 

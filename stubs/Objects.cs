@@ -24,15 +24,8 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static void Destroy (Object o)
-		{
-			o.destroyed = true;
-			if (o is GameObject go) {
-				go.transform.SetParent (null);
-				foreach (Transform t in go.transform.GetComponentsInChildren<Transform> (true))
-					t.gameObject.destroyed = true;
-			}
-		}
+		/// <summary>As in Unity, the object goes at the end of the frame.</summary>
+		public static void Destroy (Object o) => Engine.doomed.Add (o);
 
 		internal Object Copy () => (Object)MemberwiseClone ();
 	}
