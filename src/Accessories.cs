@@ -42,10 +42,8 @@ public class Accessories : MonoBehaviour
 
 	public void Revive ()
 	{
-		foreach (Rigidbody2D rigi in items) {
-			rigi.bodyType = RigidbodyType2D.Kinematic;
-		}
 		for (int i = 0; i < items.Length; i++) {
+			items [i].bodyType = RigidbodyType2D.Kinematic;
 			items [i].transform.SetParent (parents [i]);
 		}
 		enabled = true;

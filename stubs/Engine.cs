@@ -101,8 +101,10 @@ namespace UnityEngine
 			var hits = new List<(BoxCollider2D, BoxCollider2D, Vector2)> ();
 			for (int i = 0; i < moving.Count; i++) {
 				BoxCollider2D mine = moving [i].GetComponent<BoxCollider2D> ();
+				if (mine == null)
+					continue;
 				BoxCollider2D blocker = null;
-				foreach (BoxCollider2D other in colliders.Where (c => mine != null && c != mine && c.Overlaps (mine))) {
+				foreach (BoxCollider2D other in colliders.Where (c => c != mine && c.Overlaps (mine))) {
 					bool dynamic = other.body != null && other.body.bodyType == RigidbodyType2D.Dynamic;
 					blocker = dynamic ? blocker : other;
 					if (touching.Contains ((other, mine)) || !touching.Add ((mine, other)) || contacts.Contains ((mine, other)) || contacts.Contains ((other, mine)))
