@@ -56,7 +56,7 @@ public class HatGameManager : VeltenixFlowImplementation
 			Destroy (actualPrefab);
 		}
 
-        actualPrefab = (GameObject)Instantiate(character.prefab);
+        actualPrefab = Instantiate(character.prefab);
 
         // The prefab must hold the hierarchy Ragdoll/Cuerpo/Cabeza; the head is where hats stack
         // and where the face sprite lives.

@@ -25,7 +25,7 @@ public class HatStacker : MonoBehaviour
     {
         // Placed 0.2 units above the current top, or above the head when empty; the first hat gets
         // a further 0.4.
-        GameObject aux = (GameObject)Instantiate(hatPrefab, GetTopHat().position + (head.up * 0.2f), head.rotation);
+        GameObject aux = Instantiate(hatPrefab, GetTopHat().position + (head.up * 0.2f), head.rotation);
         if (hats.Count == 0) {
             aux.transform.position += head.up * 0.4f;
         }

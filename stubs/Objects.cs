@@ -14,14 +14,14 @@ namespace UnityEngine
 
 		public static implicit operator bool (Object o) => o != null && !o.dead;
 
-		public static Object Instantiate (Object original) => Engine.Clone ((GameObject)original);
+		public static T Instantiate<T> (T original) where T : Object => Engine.Clone (original as GameObject) as T;
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject copy = Engine.Clone ((GameObject)original);
+			GameObject copy = Engine.Clone (original as GameObject);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return copy;
+			return copy as T;
 		}
 
 		/// <summary>As in Unity, the object goes at the end of the frame.</summary>
