@@ -5,8 +5,7 @@ public class FaceAnimator : MonoBehaviour
 	public static FaceAnimator instance;
 	
 	[System.NonSerialized]
-	public
-	SpriteRenderer face;
+	public SpriteRenderer face;
 	
 	// Use this for initialization
 	void Start ()
